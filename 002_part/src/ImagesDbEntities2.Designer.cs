@@ -1,8 +1,8 @@
 namespace UploadImages
 {
-    using System.Data.EntityClient;
-    using System.Data.Objects;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.EntityClient;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel;  // Required for EditorBrowsable Attribute
     using System.Runtime.Serialization; // Required for DataContract Attribute

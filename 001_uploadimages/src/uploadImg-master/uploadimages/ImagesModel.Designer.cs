@@ -1,7 +1,7 @@
 using System;
-using System.Data.EntityClient;
-using System.Data.Objects;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity.Core.EntityClient;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
@@ -41,13 +41,8 @@ namespace UploadImages
         }
     }
 
-    [Serializable]
-    [EdmEntityType(NamespaceName = "images_dbModel", Name = "images")]
-    [DataContract(IsReference = true)]
-    public class images : EntityObject
+    public partial class images : EntityObject
     {
-        private byte[] _data;
-
         public static images Createimages(byte[] data, long id, string name)
         {
             var images = new images();
@@ -55,58 +50,6 @@ namespace UploadImages
             images.id = id;
             images.name = name;
             return images;
-        }
-
-        [EdmScalarPropertyAttribute(IsNullable = false)]
-        [DataMemberAttribute()]
-        public byte[] data
-        {
-            get
-            {
-                return StructuralObject.GetValidValue(_data);
-            }
-            set
-            {
-                ReportPropertyChanging("data");
-                _data = StructuralObject.SetValidValue(value, false);
-                ReportPropertyChanged("data");
-            }
-        }
-
-        private long _id;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = true, IsNullable = false)]
-        [DataMemberAttribute()]
-        public global::System.Int64 id
-        {
-            get
-            {
-                return _id;
-            }
-            set
-            {
-                this.ReportPropertyChanging("id");
-                this._id = StructuralObject.SetValidValue(value);
-                this.ReportPropertyChanged("id");
-            }
-        }
-
-        private string _name;
-
-        [EdmScalarPropertyAttribute(IsNullable = false)]
-        [DataMemberAttribute()]
-        public global::System.String name
-        {
-            get
-            {
-                return _name;
-            }
-            set
-            {
-                ReportPropertyChanging("name");
-                _name = StructuralObject.SetValidValue(value, false);
-                ReportPropertyChanged("name");
-            }
         }
     }
 }
