@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ImagesService.asmx.cs" Class="UploadImages.ImagesService" %>
