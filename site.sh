@@ -22,7 +22,10 @@ stop)
     kill "$(cat .run/fastcgi.pid)" || true
     mysqladmin shutdown || true ;;
 test)
-    dotnet build UploadImages.csproj ;;
+    bash site.sh start
+    trap 'bash site.sh stop' EXIT
+    mysql -e "DELETE FROM images_db.images"
+    dotnet test tests/UploadImages.Tests.csproj ;;
 *)
     echo "usage: $0 install|start|stop|test" >&2; exit 2 ;;
 esac
