@@ -2,7 +2,6 @@
 // It writes MySQL for the command trees of this site's jobs (find by id, read the table, insert, delete)
 // and hands it to MySqlConnector; any other expression throws NotSupportedException.
 using System;
-using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
