@@ -23,21 +23,21 @@ namespace UploadImages.Tests
 
         private static readonly Color Blue = Color.FromArgb(0, 64, 255);
 
-        private static byte[] Png(int width, int height)
+        private static byte[] Png(int width, int height, ImageFormat format = null)
         {
             using (var bitmap = new Bitmap(width, height))
             using (var graphics = Graphics.FromImage(bitmap))
             using (var stream = new MemoryStream())
             {
                 graphics.Clear(Blue);
-                bitmap.Save(stream, ImageFormat.Png);
+                bitmap.Save(stream, format ?? ImageFormat.Png);
                 return stream.ToArray();
             }
         }
 
-        private static ByteArrayContent PngContent(int width, int height)
+        private static ByteArrayContent PngContent(int width, int height, ImageFormat format = null)
         {
-            var content = new ByteArrayContent(Png(width, height));
+            var content = new ByteArrayContent(Png(width, height, format));
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
             return content;
         }
@@ -47,9 +47,9 @@ namespace UploadImages.Tests
             return Client.PostAsync(path, content).Result.Content.ReadAsStringAsync().Result;
         }
 
-        private static string Upload(int width, int height, out long id)
+        private static string Upload(int width, int height, out long id, ImageFormat format = null)
         {
-            var body = Post("Upload.ashx", new MultipartFormDataContent { { PngContent(width, height), "Filedata", "blue.png" } });
+            var body = Post("Upload.ashx", new MultipartFormDataContent { { PngContent(width, height, format), "Filedata", "blue.png" } });
             id = long.Parse(Regex.Match(body, "divImage(\\d+)").Groups[1].Value);
             return body;
         }
@@ -111,16 +111,19 @@ namespace UploadImages.Tests
         [Fact]
         public void GetImageDrawsTheWatermarkInTheMiddle()
         {
-            long id;
-            Upload(100, 80, out id);
-            using (var image = GetImage(id))
+            foreach (var format in new[] { ImageFormat.Png, ImageFormat.Gif })
             {
-                Assert.Equal(new Size(100, 80), image.Size);
-                AssertColor(Color.White, image.GetPixel(50, 40));
-                AssertColor(Blue, image.GetPixel(2, 2));
-                AssertColor(Blue, image.GetPixel(97, 77));
+                long id;
+                Upload(100, 80, out id, format);
+                using (var image = GetImage(id))
+                {
+                    Assert.Equal(new Size(100, 80), image.Size);
+                    AssertColor(Color.White, image.GetPixel(50, 40));
+                    AssertColor(Blue, image.GetPixel(2, 2));
+                    AssertColor(Blue, image.GetPixel(97, 77));
+                }
+                DeleteImage(id.ToString());
             }
-            DeleteImage(id.ToString());
         }
 
         [Fact]

@@ -34,6 +34,8 @@ namespace UploadImages
                         System.Drawing.Image imWatermark = System.Drawing.Image.FromFile(Server.MapPath("Images/fenrator_watermark.png"));
                         var imgstream = new MemoryStream(foundImage.data);
                         System.Drawing.Image im2 = System.Drawing.Image.FromStream(imgstream);
+                        if ((im2.PixelFormat & PixelFormat.Indexed) != 0)
+                            using (System.Drawing.Image indexed = im2) im2 = new Bitmap(indexed);
                         Graphics gr = Graphics.FromImage(im2);
                         if (imWatermark.Height < im2.Height && imWatermark.Width < im2.Width)
                         {
