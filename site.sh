@@ -10,9 +10,9 @@ start)
     mkdir -p .run /run/mysqld && chown mysql: /run/mysqld
     mysqladmin ping >/dev/null 2>&1 || { mysqld_safe >.run/mysqld.log 2>&1 & }
     until mysqladmin ping >/dev/null 2>&1; do sleep 1; done
-    mysql <002_part/schema.sql
-    dotnet build UploadImages.csproj
-    fastcgi-mono-server4 /applications=/:"$PWD/002_part/src" /socket=tcp:127.0.0.1:9000 >.run/fastcgi.log 2>&1 &
+    mysql <schema.sql
+    dotnet build UploadImages/UploadImages.csproj
+    fastcgi-mono-server4 /applications=/:"$PWD/UploadImages" /socket=tcp:127.0.0.1:9000 >.run/fastcgi.log 2>&1 &
     echo $! >.run/fastcgi.pid
     nginx -p "$PWD/" -c nginx.conf
     curl -sf -m 300 --retry 30 --retry-connrefused --retry-delay 1 -o /dev/null http://127.0.0.1:8080/Default.aspx
