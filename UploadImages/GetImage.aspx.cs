@@ -33,20 +33,20 @@ namespace UploadImages
                     {
                         System.Drawing.Image imWatermark = System.Drawing.Image.FromFile(Server.MapPath("Images/fenrator_watermark.png"));
                         var imgstream = new MemoryStream(foundImage.data);
-                        System.Drawing.Image im2 = System.Drawing.Image.FromStream(imgstream);
-                        if ((im2.PixelFormat & PixelFormat.Indexed) != 0)
-                            using (System.Drawing.Image indexed = im2) im2 = new Bitmap(indexed);
-                        Graphics gr = Graphics.FromImage(im2);
-                        if (imWatermark.Height < im2.Height && imWatermark.Width < im2.Width)
+                        System.Drawing.Image image = System.Drawing.Image.FromStream(imgstream);
+                        if ((image.PixelFormat & PixelFormat.Indexed) != 0)
+                            using (System.Drawing.Image indexed = image) image = new Bitmap(indexed);
+                        Graphics gr = Graphics.FromImage(image);
+                        if (imWatermark.Height < image.Height && imWatermark.Width < image.Width)
                         {
-                            gr.DrawImage(imWatermark, (im2.Width - imWatermark.Width) / 2, (im2.Height - imWatermark.Height) / 2);
+                            gr.DrawImage(imWatermark, (image.Width - imWatermark.Width) / 2, (image.Height - imWatermark.Height) / 2);
                         }
 
                         Response.ContentType = "image/Jpeg";
-                        im2.Save(Response.OutputStream, ImageFormat.Jpeg);
+                        image.Save(Response.OutputStream, ImageFormat.Jpeg);
                         imgstream.Dispose();
                         imWatermark.Dispose();
-                        im2.Dispose();
+                        image.Dispose();
                         gr.Dispose();
                     }
                 }

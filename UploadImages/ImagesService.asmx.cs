@@ -28,21 +28,21 @@ namespace UploadImages
             {
                 long imageID = long.Parse(id);
 
-                ImagesDbEntities2 context2 = new ImagesDbEntities2();
+                ImagesDbEntities2 imagesContext = new ImagesDbEntities2();
 
-                images img = (from images in context2.images
+                images img = (from images in imagesContext.images
                                 where images.id == imageID
                                 select images).FirstOrDefault();
                 if (img != null)
                 {
-                    context2.DeleteObject(img);
-                    context2.SaveChanges();
+                    imagesContext.DeleteObject(img);
+                    imagesContext.SaveChanges();
                 }
 
                 int maxItems = 5;
 
                 IEnumerable<images> items
-                    = from i in context2.images
+                    = from i in imagesContext.images
                       select i;
 
                 if (items != null && items.Count() != 0)

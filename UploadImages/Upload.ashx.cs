@@ -22,7 +22,7 @@ namespace UploadImages
                 byte[] file = new Byte[fileup.ContentLength];
                 fileup.InputStream.Read(file, 0, fileup.ContentLength);
 
-                ImagesDbEntities2 context2 = new ImagesDbEntities2();
+                ImagesDbEntities2 imagesContext = new ImagesDbEntities2();
                 images img = new images();
                 img.name = fileup.FileName;
 
@@ -31,14 +31,14 @@ namespace UploadImages
                 // Set the FileType property of the image.
                 img.type = fileup.ContentType;
                 // Add the object of entiities
-                context2.AddToimages(img);
+                imagesContext.AddToimages(img);
                 // Save Image into the database
-                context2.SaveChanges();
+                imagesContext.SaveChanges();
 
                 int maxItems = 5;
 
                 IEnumerable<images> items
-                    = from i in context2.images
+                    = from i in imagesContext.images
                       select i;
 
                 if (items != null && items.Count() != 0)
