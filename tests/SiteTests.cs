@@ -23,7 +23,7 @@ namespace UploadImages.Tests
 
         private static readonly Color Blue = Color.FromArgb(0, 64, 255);
 
-        private static byte[] Png(int width, int height, ImageFormat format = null)
+        private static byte[] BlueImage(int width, int height, ImageFormat format = null)
         {
             using (var bitmap = new Bitmap(width, height))
             using (var graphics = Graphics.FromImage(bitmap))
@@ -35,9 +35,9 @@ namespace UploadImages.Tests
             }
         }
 
-        private static ByteArrayContent PngContent(int width, int height, ImageFormat format = null)
+        private static ByteArrayContent BlueImageContent(int width, int height, ImageFormat format = null)
         {
-            var content = new ByteArrayContent(Png(width, height, format));
+            var content = new ByteArrayContent(BlueImage(width, height, format));
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
             return content;
         }
@@ -49,7 +49,7 @@ namespace UploadImages.Tests
 
         private static string Upload(int width, int height, out long id, ImageFormat format = null)
         {
-            var body = Post("Upload.ashx", new MultipartFormDataContent { { PngContent(width, height, format), "Filedata", "blue.png" } });
+            var body = Post("Upload.ashx", new MultipartFormDataContent { { BlueImageContent(width, height, format), "Filedata", "blue.png" } });
             id = long.Parse(Regex.Match(body, "divImage(\\d+)").Groups[1].Value);
             return body;
         }
@@ -89,9 +89,9 @@ namespace UploadImages.Tests
         [Fact]
         public void UploadFormStoresTheFileAndShowsItsDetails()
         {
-            var status = SubmitForm(PngContent(30, 30));
+            var status = SubmitForm(BlueImageContent(30, 30));
             Assert.Contains("color:Black", status);
-            Assert.Contains("File Name: blue.png<br />File Size: " + Png(30, 30).Length + " bytes <br />File Type: image/png", status);
+            Assert.Contains("File Name: blue.png<br />File Size: " + BlueImage(30, 30).Length + " bytes <br />File Type: image/png", status);
             long next;
             Upload(10, 10, out next);
             using (var image = GetImage(next - 1))
@@ -151,7 +151,7 @@ namespace UploadImages.Tests
         [Fact]
         public void UploadWithNoFiledataAnswersNothing()
         {
-            Assert.Equal("", Post("Upload.ashx", new MultipartFormDataContent { { PngContent(5, 5), "other", "blue.png" } }));
+            Assert.Equal("", Post("Upload.ashx", new MultipartFormDataContent { { BlueImageContent(5, 5), "other", "blue.png" } }));
         }
 
         [Fact]
