@@ -12,8 +12,6 @@ namespace UploadImages
 {
 	public partial class GetImage : System.Web.UI.Page
 	{
-        private MemoryStream ms = null;
-
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)
