@@ -1,5 +1,5 @@
 // Stand-in for an Entity Framework 6 provider for MySQL and MariaDB, which no registry here serves.
-// It writes MySQL for the command trees of this site's jobs (find by id, read the table, insert, delete)
+// It writes MySQL for the command trees of this site's pages (find by id, read the table, insert, delete)
 // and hands it to MySqlConnector; any other expression throws NotSupportedException.
 using System;
 using System.Data.Common;
